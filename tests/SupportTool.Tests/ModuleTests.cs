@@ -26,7 +26,7 @@ namespace SupportTool.Tests
         public void ComputerRowsComeFromWmi()
         {
             Wmi(@"<instance class='Win32_ComputerSystem'><property name='Name'>PC1</property><property name='Manufacturer'>M</property>
-                <property name='Model'>X</property><property name='TotalPhysicalMemory' type='uint64'>8589934592</property></instance>
+                <property name='TotalPhysicalMemory' type='uint64'>8589934592</property></instance>
                 <instance class='Win32_Processor'><property name='Name'>CPU</property><property name='Manufacturer'>V</property><property name='Description'>D</property>
                 <property name='NumberOfCores' type='uint32'>4</property><property name='NumberOfLogicalProcessors' type='uint32'>8</property><property name='AddressWidth' type='uint16'>64</property></instance>");
             ModuleComputer module = new ModuleComputer();

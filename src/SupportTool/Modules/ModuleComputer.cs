@@ -56,7 +56,9 @@ namespace SupportTool.Modules
             }
             catch (Exception ex)
             {
-                vItemColl.FindItem(pname).Error = ex.ToString();
+                InfoItem ii = vItemColl.FindItem(pname);
+                if (ii != null)
+                    ii.Error = ex.ToString();
             }
             vItemColl.SetValue(pname, pval, eInfoItemState.Info);
         }
