@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading;
 using System.Windows.Forms;
 using SupportTool.Modules;
 using Xunit;
@@ -67,6 +68,26 @@ namespace SupportTool.Tests
 
                 list.Items[0].Selected = true;
                 Assert.Contains("Hodnota: PC1", Field<RichTextBox>(main, "rtbMessage").Text);
+            }
+        }
+
+        [Fact]
+        public void ModulesFinishingTogetherEndTheGatherOnce()
+        {
+            using (FMain main = new FMain())
+            {
+                int finished = 0;
+                main.EventGatherAllFinished += delegate { Interlocked.Increment(ref finished); };
+                for (int round = 1; round <= 100; round++)
+                {
+                    typeof(FMain).GetField("progressCount", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(main, 0);
+                    Barrier together = new Barrier(main.Modules.Count);
+                    Thread[] modules = main.Modules.Select(m => new Thread(() => { together.SignalAndWait(); main.ModuleGatherFinished(m, EventArgs.Empty); })).ToArray();
+                    Array.ForEach(modules, t => t.Start());
+                    Array.ForEach(modules, t => t.Join());
+
+                    Assert.Equal(round, finished);
+                }
             }
         }
 
