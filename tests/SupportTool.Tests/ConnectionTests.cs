@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using SupportTool.Modules;
 using Xunit;
 
@@ -77,6 +79,60 @@ namespace SupportTool.Tests
 
             Assert.NotEmpty(token);
             Assert.NotEmpty(client.Nonce);
+        }
+
+        /// <summary>
+        /// A TSA of the RFC 3161 socket protocol for one request: the length counts the flag and
+        /// the message; the reply, in one write, is a finalMsgRep (flag 5) with what answer makes of the request.
+        /// </summary>
+        private static int TcpTsa(Func<byte[], byte[]> answer)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Task.Run(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                using (NetworkStream stream = client.GetStream())
+                {
+                    BinaryReader reader = new BinaryReader(stream);
+                    int length = IPAddress.NetworkToHostOrder(reader.ReadInt32());
+                    reader.ReadByte();
+                    byte[] reply = answer(reader.ReadBytes(length - 1));
+                    MemoryStream framed = new MemoryStream();
+                    BinaryWriter writer = new BinaryWriter(framed);
+                    writer.Write(IPAddress.HostToNetworkOrder(reply.Length + 1));
+                    writer.Write((byte)5);
+                    writer.Write(reply);
+                    stream.Write(framed.ToArray(), 0, (int)framed.Length);
+                }
+                listener.Stop();
+            });
+            return ((IPEndPoint)listener.LocalEndpoint).Port;
+        }
+
+        [Fact]
+        public void TimeStampTokenComesBackOverTcp()
+        {
+            int port = TcpTsa(query =>
+            {
+                WebClient web = new WebClient { Proxy = new WebProxy("127.0.0.1", proxy.Port) };
+                web.Headers[HttpRequestHeader.ContentType] = "application/timestamp-query";
+                return web.UploadData("http://tsa.vendor.example/tsa", query);
+            });
+            TimeStamp client = new TimeStamp("localhost:" + port) { Timeout = 10000 };
+
+            Assert.NotEmpty(client.getTSS(System.Text.Encoding.ASCII.GetBytes("data")));
+        }
+
+        [Fact]
+        public void LongTcpRequestArrivesWhole()
+        {
+            byte[] request = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
+            int port = TcpTsa(query => query);
+
+            Stream reply = new TimeStamp { Timeout = 10000 }.getTSResponseTCP("127.0.0.1", port, request);
+
+            Assert.Equal(request, new BinaryReader(reply).ReadBytes(1000));
         }
 
         [Fact]

@@ -62,6 +62,7 @@ namespace SupportTool.Modules
             {
                 TsaUri = pUri;
             }
+            CertificateTsa = pSslCert;
         }
 
         #region Communication
@@ -134,13 +135,14 @@ namespace SupportTool.Modules
         {
             Stream ts = null;
             byte[] header = new byte[5];
-            int l = TSR.Length;
+            // The length counts the flag byte (header[4], 0 = tsaMsg) and the request.
+            int l = TSR.Length + 1;
             header[0] = (byte) ( l >> 24 ); // Big Endian
             header[1] = (byte) ( l >> 16 & 0xFF );
-            header[2] = (byte) ( l >> 24 & 0xFF );
+            header[2] = (byte) ( l >> 8 & 0xFF );
             header[3] = (byte) ( l & 0xFF );
 
-            byte[] full = new byte[l + header.Length];
+            byte[] full = new byte[TSR.Length + header.Length];
             header.CopyTo( full, 0 );
             TSR.CopyTo( full, header.Length );
 
@@ -241,7 +243,8 @@ namespace SupportTool.Modules
             }
             else
             {
-                UriBuilder tsUri = new UriBuilder( TsaUri );
+                // A scheme in front keeps the host from being read as one.
+                UriBuilder tsUri = new UriBuilder( "tcp://" + TsaUri );
                 TSS = getTSResponseTCP( tsUri.Host, tsUri.Port, TSQ );
             }
 
