@@ -399,7 +399,7 @@ namespace SupportTool
             // chStatus
             // 
             this.chStatus.Tag = "10";
-            this.chStatus.Text = SupportTool.Properties.Resources.workingWelcome;
+            this.chStatus.Text = "Stav";
             this.chStatus.Width = 40;
             // 
             // FMain

@@ -404,10 +404,12 @@ namespace SupportTool {
 
             rtbMessage.Clear();
             rtbMessage.AppendText("Pole: ");
-            // The bold font applies to the text appended after it, so the field name is shown in
-            // bold.
-            rtbMessage.SelectionFont = new System.Drawing.Font(rtbMessage.SelectionFont, rtbMessage.SelectionFont.Style | System.Drawing.FontStyle.Bold);
+            // The bold font applies to the text appended after it, so only the field name is shown
+            // in bold; the font is set back before the rest.
+            System.Drawing.Font regular = rtbMessage.SelectionFont;
+            rtbMessage.SelectionFont = new System.Drawing.Font(regular, regular.Style | System.Drawing.FontStyle.Bold);
             rtbMessage.AppendText(ii.Field + Environment.NewLine);
+            rtbMessage.SelectionFont = regular;
 
             rtbMessage.AppendText("Hodnota: " + ii.Value + Environment.NewLine);
 
