@@ -105,9 +105,9 @@ namespace SupportTool.Modules
                 case 1036: return "French – France";
                 case 1037: return "Hebrew";
                 case 1038: return "Hungarian";
-                case 1039: return "celandic";
-                case 1040: return "talian – Italy";
-                case 1041: return "apanese";
+                case 1039: return "Icelandic";
+                case 1040: return "Italian – Italy";
+                case 1041: return "Japanese";
                 case 1042: return "Korean";
                 case 1043: return "Dutch – Netherlands";
                 case 1044: return "Norwegian – Bokmal";
@@ -123,23 +123,23 @@ namespace SupportTool.Modules
                 case 1054: return "Thai";
                 case 1055: return "Turkish";
                 case 1056: return "Urdu";
-                case 1057: return "ndonesian";
+                case 1057: return "Indonesian";
                 case 1058: return "Ukrainian";
                 case 1059: return "Belarusian";
                 case 1060: return "Slovenian";
                 case 1061: return "Estonian";
-                case 1062: return "atvian";
-                case 1063: return "ithuanian";
+                case 1062: return "Latvian";
+                case 1063: return "Lithuanian";
                 case 1065: return "Persian";
                 case 1066: return "Vietnamese";
                 case 1069: return "Basque";
                 case 1070: return "Serbian";
                 case 1071: return "Macedonian (F.Y.R.O. Macedonia)";
                 case 1072: return "Sutu";
-                case 1073: return "songa";
-                case 1074: return "swana";
-                case 1076: return "hosa";
-                case 1077: return "ulu";
+                case 1073: return "Tsonga";
+                case 1074: return "Tswana";
+                case 1076: return "Xhosa";
+                case 1077: return "Zulu";
                 case 1078: return "Afrikaans";
                 case 1080: return "Faeroese";
                 case 1081: return "Hindi";
@@ -153,7 +153,7 @@ namespace SupportTool.Modules
                 case 2057: return "English – United Kingdom";
                 case 2058: return "Spanish – Mexico";
                 case 2060: return "French – Belgium";
-                case 2064: return "talian – Switzerland";
+                case 2064: return "Italian – Switzerland";
                 case 2067: return "Dutch – Belgium";
                 case 2068: return "Norwegian – Nynorsk";
                 case 2070: return "Portuguese – Portugal";
@@ -339,7 +339,7 @@ namespace SupportTool.Modules
         {
             try
             {
-                RegistryKey rPolicies = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System\");
+                using (RegistryKey rPolicies = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Policies\System\"))
                 if ((rPolicies != null) && (rPolicies.ValueCount > 0) && (rPolicies.GetValue("EnableLUA") != null))
                 {
                     // A value that is not an int makes this cast throw. The catch below then turns
@@ -407,8 +407,7 @@ namespace SupportTool.Modules
         /// </summary>
         private string GetDefaultBrowserReg()
         {
-            RegistryKey rHttp = Registry.ClassesRoot.OpenSubKey(@"http\shell\open\command");
-
+            using (RegistryKey rHttp = Registry.ClassesRoot.OpenSubKey(@"http\shell\open\command"))
             if ((rHttp != null) && (rHttp.ValueCount > 0) && (rHttp.GetValue("") != null))
             {
                 return (string)rHttp.GetValue("");
