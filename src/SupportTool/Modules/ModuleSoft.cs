@@ -39,6 +39,8 @@ namespace SupportTool.Modules
             // Clearing first means a repeated Gather replaces the list instead of appending
             // duplicates.
             vItemColl.Clear();
+            // The program icons of the last Gather go with its items; the module's own image stays.
+            while (vImages.Images.Count > 1) vImages.Images.RemoveAt(1);
             GetInstalledAppsReg();
             // Sorting happens after both registry passes, so native and 32-bit entries are merged
             // into one ordered list.
@@ -179,21 +181,24 @@ namespace SupportTool.Modules
                             try
                             {
                                 tmp = (string)tmpKey.GetValue("DisplayIcon");
-                                // DisplayIcon often has the form "path,index"; the index is cut
-                                // off so ExtractAssociatedIcon gets a plain file path. A comma at
+                                // DisplayIcon often has the form "path,index", the path often in
+                                // quotes; the index and the quotes are cut off so
+                                // ExtractAssociatedIcon gets a plain file path. A comma at
                                 // position 0 is left in place.
                                 int lastComma = tmp.LastIndexOf(",");
                                 if (lastComma > 0)
                                 {
                                     tmp = tmp.Substring(0, lastComma);
                                 }
+                                tmp = tmp.Trim('"');
                                 if (!string.IsNullOrEmpty(tmp))
                                 {
-                                    System.Drawing.Icon icon = System.Drawing.Icon.ExtractAssociatedIcon(tmp);
                                     // Icons go into the shared image list and the item stores the
                                     // new last index, so images must only be appended, never
-                                    // removed or reordered, while items refer to them.
-                                    Images.Images.Add(icon);
+                                    // removed or reordered, while items refer to them. The list
+                                    // keeps its own copy of the icon.
+                                    using (System.Drawing.Icon icon = System.Drawing.Icon.ExtractAssociatedIcon(tmp))
+                                        Images.Images.Add(icon);
                                     ii.ImageIndex = Images.Images.Count - 1;
                                 }
                             }
