@@ -101,10 +101,7 @@ namespace Valrotra.Common.Forms
 			MaxWaitTime = ms;
 			// The worker starts before ShowDialog, which blocks until CloseForm calls Close.
 			vWorkerThread.Start();
-		    if (MaxWaitTime > 0)
-		    {
-		        vStopWatch.Start();
-		    }
+		    vStopWatch.Start();
 		    timerCheck.Start();
 			ShowDialog(vOwner);
 
@@ -120,8 +117,8 @@ namespace Valrotra.Common.Forms
 				if (vWorkerThread.IsAlive)
 				{
 					vState = eWaitState.running;
-					// With MaxWaitTime 0 the stopwatch reads 0, and 0 < 0 is false, so this state
-					// never becomes timeout.
+					// With MaxWaitTime 0 this is timeout at once; it only enables Cancel, which is
+					// then enabled already.
 					if (MaxWaitTime < vStopWatch.ElapsedMilliseconds)
 					{
 						vState = eWaitState.timeout;
@@ -142,8 +139,8 @@ namespace Valrotra.Common.Forms
 			{
 				vStopWatch.Stop();
 				timerCheck.Stop();
-				// When MaxWaitTime is 0 the stopwatch never started, so elapsed is 0 and the full
-				// 500 ms is slept. If it ran 200 ms, 300 ms remain.
+				// The stopwatch started with the work: if it ran 200 ms, 300 ms remain; after 500 ms
+				// or more nothing is slept.
 				int MinShowTimeLeft = MinShowTime - (int)vStopWatch.ElapsedMilliseconds;
 				if (MinShowTimeLeft > 0)
 				{
