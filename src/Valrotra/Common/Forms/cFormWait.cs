@@ -104,7 +104,10 @@ namespace Valrotra.Common.Forms {
                 if (r > 0)
                     Thread.Sleep(r);
 
-                InvokeCloseForm();
+                // A dialog that was closed otherwise has ended its thread and is not closed again;
+                // invoking on it would throw and leave the owner disabled.
+                if (t.IsAlive)
+                    InvokeCloseForm();
                 // Join waits for ShowDialog to return, so the owner is re-enabled only after the
                 // dialog is gone.
                 t.Join();
