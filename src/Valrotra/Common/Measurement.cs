@@ -8,8 +8,7 @@ namespace Valrotra.Common {
             x();
             sw.Stop();
             // Truncated whole milliseconds: a call under 1 ms returns 0.
-            long ralat = sw.ElapsedMilliseconds;
-            return ralat;
+            return sw.ElapsedMilliseconds;
         }
     }
 }
