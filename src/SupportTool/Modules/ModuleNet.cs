@@ -17,7 +17,6 @@ namespace SupportTool.Modules
 
         const string grpNetwork = "Network settings";
         const string grpProxy = "Proxy settings";
-        const string proxyGrp = "Proxy settings";
 
         public ModuleNet()
         {
@@ -28,7 +27,7 @@ namespace SupportTool.Modules
             vImages.Images.Add(Resources.network_local);
             vImages.Images.Add(Resources.hwinfo);
             vItemColl.Add(new InfoItem { Name = "netAdapters", Field = "Adapter", Value = "-", State = eInfoItemState.Unchecked, Group = grpNetwork });
-            vItemColl.Add(new InfoItem { Name = "netProxy", Field = "Proxy URL", Value = "-", State = eInfoItemState.Unchecked, Group = proxyGrp });
+            vItemColl.Add(new InfoItem { Name = "netProxy", Field = "Proxy URL", Value = "-", State = eInfoItemState.Unchecked, Group = grpProxy });
         }
 
         public override void Gather()
@@ -39,7 +38,7 @@ namespace SupportTool.Modules
             // Each section is gathered through TryGatherInfo separately, so a failure in the WMI
             // query does not stop the proxy section from being filled.
             TryGatherInfo(new GatherInfoDelegate(AddNetworkInfo), grpNetwork);
-            TryGatherInfo(new GatherInfoDelegate(AddProxyInfo), proxyGrp);
+            TryGatherInfo(new GatherInfoDelegate(AddProxyInfo), grpProxy);
             RiseEventGatherFinished(null);
         }
 
@@ -125,9 +124,9 @@ namespace SupportTool.Modules
             // ProxyEnable is a DWORD, so it arrives as an int. A missing or non-int value reads as
             // 0 and is shown as "false".
             string PEnabled = ReadRegistryInt( Registry.CurrentUser, regInternetSettings, "ProxyEnable" ) == 1 ? "true" : "false";
-            vItemColl.Add( new InfoItem { Name = "proxyUrl", Field = "Proxy URL", Value = PServer, State = eInfoItemState.Info, Group = proxyGrp, ImageIndex = 2 } );
-            vItemColl.Add( new InfoItem { Name = "proxyUrl", Field = "Proxy exceptions", Value = PExceptions, State = eInfoItemState.Info, Group = proxyGrp, ImageIndex = 2 } );
-            vItemColl.Add( new InfoItem { Name = "proxyUrl", Field = "Proxy enabled", Value = PEnabled, State = eInfoItemState.Info, Group = proxyGrp, ImageIndex = 2 } );
+            vItemColl.Add( new InfoItem { Name = "proxyUrl", Field = "Proxy URL", Value = PServer, State = eInfoItemState.Info, Group = grpProxy, ImageIndex = 2 } );
+            vItemColl.Add( new InfoItem { Name = "proxyUrl", Field = "Proxy exceptions", Value = PExceptions, State = eInfoItemState.Info, Group = grpProxy, ImageIndex = 2 } );
+            vItemColl.Add( new InfoItem { Name = "proxyUrl", Field = "Proxy enabled", Value = PEnabled, State = eInfoItemState.Info, Group = grpProxy, ImageIndex = 2 } );
         }
 
         /// <summary>
