@@ -69,9 +69,9 @@ namespace SupportTool.Modules
             try
             {
                 System.Management.ManagementObjectSearcher mos = new System.Management.ManagementObjectSearcher("SELECT * FROM " + queryObject);
-                foreach (ManagementBaseObject moMemory in mos.Get())
+                foreach (ManagementBaseObject mo in mos.Get())
                 {
-                    foreach (PropertyData pr in moMemory.Properties)
+                    foreach (PropertyData pr in mo.Properties)
                     {
                         ret.Add(pr);
                     }
