@@ -320,7 +320,7 @@ namespace SupportTool.Modules
                 ManagementObjectSearcher mos = new System.Management.ManagementObjectSearcher("SELECT * FROM " + queryObject);
                 foreach (ManagementBaseObject o in mos.Get())
                 {
-                    foreach (PropertyData pd in ((ManagementObject)o).Properties)
+                    foreach (PropertyData pd in o.Properties)
                     {
                         result.Add(pd);
                     }
