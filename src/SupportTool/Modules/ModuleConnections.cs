@@ -105,8 +105,8 @@ namespace SupportTool.Modules
 
             if ( proxy != null )
             {
-                ii.Message = proxy.AbsoluteUri.ToString();
-                ii.Value = proxy.AbsoluteUri.ToString();
+                ii.Message = proxy.AbsoluteUri;
+                ii.Value = proxy.AbsoluteUri;
                 ii.State = eInfoItemState.Info;
             }
             else
