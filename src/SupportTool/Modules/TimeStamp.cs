@@ -164,7 +164,7 @@ namespace SupportTool.Modules
                 byte[] buffer = new byte[1024];
                 // The first chunk read skips the five-byte header that comes before the response.
                 // Later chunks are copied whole.
-                int size = 5;
+                int size = header.Length;
                 int read = 0;
                 while ( ( read = netStream.Read( buffer, 0, buffer.Length ) ) > 0 )
                 {
