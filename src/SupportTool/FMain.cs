@@ -214,7 +214,7 @@ namespace SupportTool {
                 // and each finish works with its own value.
                 int count = Interlocked.Increment(ref progressCount);
                 // With 6 modules, one finish gives round(16.67) = 17 and three give 50.
-                OnGatherAllProgressChanged(new ProgressChangedEventArgs((int)Math.Round(((double)count / (double)vModules.Count) * 100), null));
+                OnGatherAllProgressChanged(new ProgressChangedEventArgs((int)Math.Round(((double)count / vModules.Count) * 100), null));
                 System.Console.WriteLine("Update bar = " + count);
                 // The finished event fires only when every module has reported; if one never does,
                 // the bar stays visible.
