@@ -602,10 +602,8 @@ namespace SupportTool {
                 string report = GetInfoXml();
 
                 string tempPath = System.IO.Path.GetTempPath();
-                string aName = "report_";
-                DateTime n = DateTime.Now;
                 // The timestamp makes the name unique to the second.
-                string f = System.IO.Path.Combine(tempPath, aName + n.ToString("yyyyMMdd-HHmmss") + ".xml" );
+                string f = System.IO.Path.Combine(tempPath, "report_" + DateTime.Now.ToString("yyyyMMdd-HHmmss") + ".xml" );
                 File.WriteAllText(f, report, Encoding.UTF8);
 
                 sendEMail(f);
